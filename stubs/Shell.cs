@@ -115,6 +115,8 @@ namespace Microsoft.Phone.Shell
         // Carries out one action; false when the app closes.
         private static bool Act(PhoneApplicationPage page, string[] words)
         {
+            object element = words.Length > 1 ? page.FindName(words[1]) : null;
+
             if (words[0] == "show")
             {
                 Show(page.Content);
@@ -125,17 +127,17 @@ namespace Microsoft.Phone.Shell
                 page.PressBack(e);
                 return e.Cancel;
             }
-            else if ((words[0] == "tap" || words[0] == "set") && words.Length > 1 && page.FindName(words[1]) == null)
+            else if ((words[0] == "tap" || words[0] == "set") && words.Length > 1 && element == null)
             {
                 Output.WriteLine("no control named " + words[1]);
             }
-            else if (words[0] == "tap" && page.FindName(words[1]) is Button)
+            else if (words[0] == "tap" && element is Button)
             {
-                ((Button)page.FindName(words[1])).RaiseClick();
+                ((Button)element).RaiseClick();
             }
             else if (words[0] == "set" && words.Length > 2)
             {
-                if (!Set(page.FindName(words[1]), words[2], words.Length > 3 ? words[3] : ""))
+                if (!Set(element, words[2], words.Length > 3 ? words[3] : ""))
                     Output.WriteLine("cannot set " + string.Join(" ", words.Skip(1)));
             }
             else if (words[0] != "")
