@@ -54,7 +54,8 @@ namespace BrasaVex.WP7.Tests
         {
             Run(SaveCard);
             string output = Run(new[] { "show", "tap btnLogin", "set txtPassword Password 999", "tap btnLogin" },
-                Login, new[] { "set pivotMain SelectedIndex 1", "show" });
+                new[] { "set pivotMain SelectedIndex 1", "set lstSelect SelectedIndex 9", "set pivotMain SelectedIndex 0" },
+                Login, new[] { "set pivotMain SelectedIndex 1", "show", "set lstSelect SelectedIndex 9", "show" });
 
             Assert.Contains("btnLogin: 读取", output);
             Assert.Contains("请先输入密码！", output);
@@ -62,6 +63,7 @@ namespace BrasaVex.WP7.Tests
             Assert.Contains("读取成功！", output);
             Assert.Contains("txtCardID: 9876\n", output);
             Assert.Contains("lstSelect: A\ntxtInfo1: A1~A4\ntxtInput1: 11\ntxtInput2: 07\n", output);
+            Assert.Contains("txtInput8: 98\n", output);
         }
 
         [Fact]
@@ -89,6 +91,10 @@ namespace BrasaVex.WP7.Tests
             Assert.Contains("确定要保存么 (ok/cancel)", cancelled);
             Assert.Equal(1, Count(cancelled, "读取成功！"));
             Assert.DoesNotContain("保存成功！", cancelled);
+            Assert.Contains("读取成功！", Run(Login));
+
+            string[] longPassword = { "set pivotMain SelectedIndex 1", "set txtPasswordInput Password 123456789012345678901234567890", "tap btnSave" };
+            Assert.Contains("保存失败！", Run(Login, longPassword, new[] { "ok" }));
             Assert.Contains("读取成功！", Run(Login));
 
             Assert.Contains("保存成功！", Run(Login, newPassword, new[] { "ok" }));

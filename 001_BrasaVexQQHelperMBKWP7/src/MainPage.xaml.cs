@@ -99,6 +99,8 @@ namespace BrasaVex.QQ.Helper.MBK.WP7
                 
                 if (tmp != null)
                 {
+                    // 先切回A行，免得选择事件把输入框写进读出的卡
+                    lstSelect.SelectedIndex = 0;
                     m_card = tmp;
                     m_loaded = true;
 
@@ -106,7 +108,6 @@ namespace BrasaVex.QQ.Helper.MBK.WP7
                     txtPasswordInfo.Visibility = System.Windows.Visibility.Collapsed;
                     btnLogin.Visibility = System.Windows.Visibility.Collapsed;
 
-                    lstSelect.SelectedIndex = 0;
                     GetCurrentInput('A');
                     txtCardID.Text = m_card.ID;
                     MessageBoxHelper.ShowMessageBox("读取成功！");

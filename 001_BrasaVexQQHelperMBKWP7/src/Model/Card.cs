@@ -189,6 +189,7 @@ namespace BrasaVex.QQ.Helper.MBK.WP7.Model
             }
             catch
             {
+                throw new Exception("坐标输入错误！");
             }
 
             return sb.ToString();
@@ -218,6 +219,7 @@ namespace BrasaVex.QQ.Helper.MBK.WP7.Model
             }
             catch (Exception)
             {
+                throw new Exception("保存失败！");
             }
 
             return stream;
