@@ -72,7 +72,7 @@ namespace BrasaVex.WP7.Tests
         [Fact]
         public void TappingAResultShowsTheRoomsTip()
         {
-            string output = Run(Monday, "set dtStart Value 09:50", "tap btnSearch", "set lstResult SelectedIndex 2",
+            string output = Run(Monday, "set dtStart Value 09:50", "set dtEnd Value 10:40", "tap btnSearch", "set lstResult SelectedIndex 2",
                 "tap btnShowAll", "set lstResult SelectedIndex 1");
 
             Assert.Contains("[我要上自习! 提示信息] 115教室课表\n星期一：第6~9小节\n星期二：第1~5小节\n星期三：第3~4小节\n星期四：第1~3小节\n", output);
