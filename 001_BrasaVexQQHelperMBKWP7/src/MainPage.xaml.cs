@@ -73,16 +73,14 @@ namespace BrasaVex.QQ.Helper.MBK.WP7
 
         private void SetCurrentInput()
         {
-            Card card = m_card;
-            card[string.Format("{0}{1}", m_chcurrent, 1)] = txtInput1.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 2)] = txtInput2.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 3)] = txtInput3.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 4)] = txtInput4.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 5)] = txtInput5.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 6)] = txtInput6.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 7)] = txtInput7.Text;
-            card[string.Format("{0}{1}", m_chcurrent, 8)] = txtInput8.Text;
-            m_card = card;
+            m_card[string.Format("{0}{1}", m_chcurrent, 1)] = txtInput1.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 2)] = txtInput2.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 3)] = txtInput3.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 4)] = txtInput4.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 5)] = txtInput5.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 6)] = txtInput6.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 7)] = txtInput7.Text;
+            m_card[string.Format("{0}{1}", m_chcurrent, 8)] = txtInput8.Text;
         }
 
         private void btnLogin_Click(object sender, RoutedEventArgs e)

@@ -11,8 +11,8 @@ namespace BrasaVex.QQ.Helper.MBK.WP7.Helper
         internal static string SHA1Encrypt(string origin)
         {
             SHA1 sha1 = new SHA1Managed();
-            byte[] possword = Encoding.UTF8.GetBytes(origin);
-            byte[] cryptpwd = sha1.ComputeHash(possword);
+            byte[] password = Encoding.UTF8.GetBytes(origin);
+            byte[] cryptpwd = sha1.ComputeHash(password);
             StringBuilder sb = new StringBuilder();
 
             for (int i = 0; i < cryptpwd.Length - 1; i++)
