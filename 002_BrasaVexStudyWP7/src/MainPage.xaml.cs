@@ -44,15 +44,15 @@ namespace BrasaVex.Study.WP7
             IOHelper.LoadConfig();
             IOHelper.ReadFromFile();
 
-            int classLenth = MemoryHelper.CurrentConfig.ClassLength;
+            int classLength = MemoryHelper.CurrentConfig.ClassLength;
             // By default the range spans one class length from now. With a length of 50, a start
             // of 09:10 gives an end of 10:00.
-            DateTime now = DateTime.Now, now2 = now.AddMinutes(classLenth);
+            DateTime now = DateTime.Now, end = now.AddMinutes(classLength);
             int i = 0;
 
             dtDate.Value = DateTime.Now.Date;
             dtStart.Value = now;
-            dtEnd.Value = now2;
+            dtEnd.Value = end;
 
             for (i = 1; i <= 10; i++)
             {
@@ -67,7 +67,7 @@ namespace BrasaVex.Study.WP7
             {
                 cbTimeSpan.SelectedIndex = 0;
             }
-            else if (now2 > classPeriod[10].AddMinutes(classLenth))
+            else if (end > classPeriod[10].AddMinutes(classLength))
             {
                 // If the default range runs past the end of period 10, the last period is
                 // preselected.
@@ -77,14 +77,14 @@ namespace BrasaVex.Study.WP7
             {
                 for (i = 1; i <= 10; i++)
                 {
-                    if (classPeriod[i] <= now && now < classPeriod[i].AddMinutes(classLenth))
+                    if (classPeriod[i] <= now && now < classPeriod[i].AddMinutes(classLength))
                     {
                         // Now falls inside period i. Picker items are zero-based and periods
                         // one-based, so period i is item i - 1.
                         cbTimeSpan.SelectedIndex = i - 1;
                         break;
                     }
-                    else if (classPeriod[i].AddMinutes(classLenth) <= now && now < classPeriod[i + 1])
+                    else if (classPeriod[i].AddMinutes(classLength) <= now && now < classPeriod[i + 1])
                     {
                         // Now falls in the break after period i, so the next period, i + 1, is
                         // preselected at index i.
@@ -160,10 +160,8 @@ namespace BrasaVex.Study.WP7
             if (cbKeyWordsMode == null)
                 return;
 
-            int value = cbKeyWordsMode.SelectedIndex;
-
             // Index 0 means no keyword is used, so the keyword list is hidden.
-            if (value == 0)
+            if (cbKeyWordsMode.SelectedIndex == 0)
             {
                 cbKeyWords.Visibility = System.Windows.Visibility.Collapsed;
                 return;
